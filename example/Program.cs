@@ -124,7 +124,7 @@ static class Program
         {
             float[] move = line.Split(' ', StringSplitOptions.RemoveEmptyEntries)
                 .Select(s => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : float.NaN).ToArray();
-            if (move.Length != 3 || move.Any(float.IsNaN) || move[2] < 0)
+            if (move.Length != 3 || !move.All(float.IsFinite) || move[2] < 0)
             {
                 Console.WriteLine("  expected H V SECONDS, e.g. 1 0 1.5");
                 continue;
