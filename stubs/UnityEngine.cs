@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine), not Unity itself: plain objects and components, a frame loop
 // with the lifecycle calls and Invoke, circle triggers, timed audio, and axes set by the host. Only the members
-// the project's scripts call, and Engine, Input.SetAxis, GetBool and activeSelf for the host.
+// the project's scripts call, and what a host needs to build a scene and read it (Engine, Input.SetAxis, parent,
+// drag, GetBool, activeSelf).
 using System;
 using System.Collections.Generic;
 using System.Linq;
