@@ -33,15 +33,6 @@ public class DreamBubbleTests : EngineTest
     }
 
     [Fact]
-    public void EnteringTheInnerRingWithTheItemGivesIt()
-    {
-        pc.inventory["fly"] = 1;
-        MoveTo(0.5f, 2.6f);
-        Assert.False(target.bubble.activeSelf);
-        Assert.False(target.gameObject.activeSelf);
-    }
-
-    [Fact]
     public void TheRequestShowsInTheMiddleRingAndHidesOnlyOutsideTheOuterRing()
     {
         MoveTo(2.5f);
@@ -55,15 +46,16 @@ public class DreamBubbleTests : EngineTest
     }
 
     [Theory]
-    [InlineData("fly", 2)]
-    [InlineData("stick", 1)]
-    public void TooFewItemsOrAnotherTypeGiveNothing(string held, int needed)
+    [InlineData("fly", 1, true)]
+    [InlineData("fly", 2, false)]
+    [InlineData("stick", 1, false)]
+    public void EnteringTheInnerRingGivesOnlyEnoughOfTheAskedType(string held, int needed, bool given)
     {
         pc.inventory[held] = 1;
         target.itemsNeeded = needed;
         MoveTo(0.5f, 3);
-        Assert.True(target.bubble.activeSelf);
-        Assert.True(target.gameObject.activeSelf);
+        Assert.Equal(!given, target.bubble.activeSelf);
+        Assert.Equal(!given, target.gameObject.activeSelf);
     }
 
     [Fact]
