@@ -122,6 +122,8 @@ public class DreamBubbleController : MonoBehaviour
         if(pc.inventory.TryGetValue(itemType, out int value) && value >= itemsNeeded)
         {
             // The inventory is not reduced here.
+            // The target stops asking at once, so re-entering during the delivery gives nothing more.
+            inactive = true;
             pc.Give(itemType, transform);
         }
     }

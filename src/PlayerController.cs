@@ -148,6 +148,8 @@ public class PlayerController : MonoBehaviour
             }
             
             // Collect animation
+            // The pickup stops colliding at once, so re-entering during the fade counts nothing more.
+            collision.enabled = false;
             SpriteRenderer sr = it.gameObject.GetComponent<SpriteRenderer>();
             sr.DOColor(sr.color.WithA(0), pickupTime).SetEase(Ease.InOutQuad).OnComplete(() =>
             {
